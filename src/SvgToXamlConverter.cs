@@ -135,7 +135,7 @@ namespace UnifiedUI.Utils.Svg
             #region File or Directory
 
             // If single file, just convert it and return
-            if (Path.GetExtension(fileOrDirectoryPath) == svgExtension)
+            if (string.Equals(Path.GetExtension(fileOrDirectoryPath), svgExtension, StringComparison.OrdinalIgnoreCase))
             {
                 convertedFiles.Add(ConvertAndSaveSvgInXamlAsCanvas(fileOrDirectoryPath));
 
@@ -254,6 +254,7 @@ namespace UnifiedUI.Utils.Svg
                             xamlContent = xamlContent.Replace("#FF7C878F", dynamicStatusConfigBrush);
                             xamlContent = xamlContent.Replace("#FFE51111", dynamicStatusDangerBrush);
                             xamlContent = xamlContent.Replace("#FF007ACC", dynamicStatusInfoBrush);
+                            xamlContent = xamlContent.Replace("#FFF79905", dynamicStatusWarningBrush);
                             xamlContent = xamlContent.Replace("#FF009900", dynamicStatusSuccessBrush);
                             xamlContent = xamlContent.Replace("#FF77AADD", dynamicQualitative01Brush);
                             xamlContent = xamlContent.Replace("#FFEE8866", dynamicQualitative02Brush);
@@ -366,10 +367,11 @@ namespace UnifiedUI.Utils.Svg
         /// <returns>Generated XAML file.</returns>
         static string ConvertAndSaveSvgInXamlAsDrawingGroup(string inputFile)
         {
+            string outputDir = OutputDir;
             if (string.IsNullOrEmpty(OutputDir))
-                OutputDir = Path.GetDirectoryName(inputFile);
+                outputDir = Path.GetDirectoryName(inputFile);
 
-            string outputFile = Path.Combine(OutputDir, Path.GetFileNameWithoutExtension(inputFile) + ".img" + xamlExtension);
+            string outputFile = Path.Combine(outputDir, Path.GetFileNameWithoutExtension(inputFile) + ".img" + xamlExtension);
 
             if (File.Exists(outputFile))
                 File.Delete(outputFile);
@@ -392,7 +394,7 @@ namespace UnifiedUI.Utils.Svg
                 content = content.Replace("\uF12D", ".");
                 File.WriteAllText(outputFile, content);
 
-                converter.Read(outputFile, new DirectoryInfo(OutputDir));
+                converter.Read(outputFile, new DirectoryInfo(outputDir));
 
                 return outputFile;
             }
